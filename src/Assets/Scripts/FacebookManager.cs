@@ -188,7 +188,7 @@ public class FacebookManager : MonoBehaviour
 			{
 				if (isOpenPage)
 					OpenPage();
-				if (isShareTextPost)
+				else if (isShareTextPost)
 					ShareTextPost();
 				else
 				{
