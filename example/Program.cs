@@ -118,6 +118,9 @@ static class Program
 			case "text":
 				PrintText(Unquote(rest));
 				break;
+			case "image":
+				PrintImage(Unquote(rest));
+				break;
 			case "state":
 				State.Print(scene);
 				break;
@@ -269,7 +272,7 @@ static class Program
 	{
 		GameObject go = Pick(name, false, HasText);
 		if (go == null) throw new Exception("no text object named " + name);
-		string text, font = null;
+		string text, font = null, color = "";
 		if (go.GetComponent<Text>() != null)
 		{
 			text = go.GetComponent<Text>().text;
@@ -279,9 +282,20 @@ static class Program
 		{
 			text = go.GetComponent<GUIText>().text;
 			font = go.GetComponent<GUIText>().font == null ? null : go.GetComponent<GUIText>().font.name;
+			Color32 c = go.GetComponent<GUIText>().material.color;
+			color = " color=" + c.r + "," + c.g + "," + c.b + "," + c.a;
 		}
 		else text = go.GetComponent<InputField>().text;
-		Console.WriteLine("text " + name + "=" + (text ?? "").Replace("\n", "\\n") + " font=" + (font ?? "-"));
+		Console.WriteLine("text " + name + "=" + (text ?? "").Replace("\n", "\\n") + " font=" + (font ?? "-") + color);
+	}
+
+	// image NAME: prints "image <NAME>=<sprite name or -> size=<sprite width>x<height>" for an Image.
+	static void PrintImage(string name)
+	{
+		GameObject go = Pick(name, false, g => g.GetComponent<Image>() != null);
+		if (go == null) throw new Exception("no image object named " + name);
+		Sprite s = go.GetComponent<Image>().sprite;
+		Console.WriteLine("image " + name + "=" + (s == null ? "-" : s.name) + " size=" + (s == null ? "-" : (int)s.rect.width + "x" + (int)s.rect.height));
 	}
 
 	static bool HasText(GameObject g)
