@@ -124,6 +124,9 @@ static class Program
 			case "state":
 				State.Print(scene);
 				break;
+			case "items":
+				State.PrintItems(scene);
+				break;
 			default:
 				Console.Error.WriteLine("host: unknown command: " + line);
 				break;

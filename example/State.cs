@@ -39,5 +39,34 @@ static class State
 		Console.WriteLine("popup=" + (s.popUpInfo.gameObject.activeInHierarchy ? s.popUpInfo.textPitanje.text : "-"));
 	}
 
+	// `items`: for each nail, its shown shape, and each sticker's atlas cell and each rhinestone's mesh and colour, as drawn.
+	public static void PrintItems(Scene s)
+	{
+		for (int i = 0; i < 5; i++)
+			Console.WriteLine("nail" + (i + 1) + Items(s.nails[i]));
+	}
+
+	static string Items(NokatBase nail)
+	{
+		string text = " shape=" + string.Join(",", nail.transform.GetChild(0).Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name));
+		int k = 0;
+		foreach (Transform t in nail.transform.FindChild("StikerHolder"))
+		{
+			Material m = t.renderer.sharedMaterial;
+			Vector2 sc = m.GetTextureScale("_node_2"), of = m.GetTextureOffset("_node_2");
+			text += " sticker" + ++k + "=" + N(sc.x) + "," + N(sc.y) + "," + N(of.x) + "," + N(of.y);
+		}
+		k = 0;
+		foreach (Transform t in nail.transform.FindChild("CirkonHolder"))
+		{
+			Mesh mesh = t.GetComponent<MeshFilter>().mesh;
+			Color32 c = t.renderer.sharedMaterial.GetColor("_BaseColor");
+			text += " rhinestone" + ++k + "=" + (mesh == null ? "-" : mesh.name) + "," + c.r + "," + c.g + "," + c.b + "," + c.a;
+		}
+		return text;
+	}
+
+	static string N(float f) { return f.ToString("0.####", System.Globalization.CultureInfo.InvariantCulture); }
+
 	static long Mean(long sum, int n) { return (long)Math.Round(sum / (double)n, MidpointRounding.AwayFromZero); }
 }
