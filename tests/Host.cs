@@ -13,9 +13,20 @@ public sealed class Host
     public string Output { get; private set; } = "";
     public string Errors { get; private set; } = "";
 
-    public Host(string data = null)
+    static readonly List<string> folders = new();
+
+    static Host()
     {
-        Data = data ?? Path.Combine(Path.GetTempPath(), "toenail-" + Guid.NewGuid().ToString("N"));
+        AppDomain.CurrentDomain.ProcessExit += (_, _) =>
+        {
+            foreach (string folder in folders.Where(Directory.Exists)) Directory.Delete(folder, true);
+        };
+    }
+
+    public Host()
+    {
+        Data = Path.Combine(Path.GetTempPath(), "toenail-" + Guid.NewGuid().ToString("N"));
+        lock (folders) folders.Add(Data);
     }
 
     public Host Run(params string[] commands)
