@@ -73,12 +73,6 @@ namespace UnityEngine
             s.time = 0;
         }
 
-        public bool IsPlaying(string name)
-        {
-            AnimationState s = this[name];
-            return s != null && s.playing;
-        }
-
         // A playing state advances by deltaTime * speed; events whose time it passes are sent to the object;
         // a clip stops at its end.
         internal void Advance(float deltaTime)

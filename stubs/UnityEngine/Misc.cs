@@ -53,12 +53,10 @@ namespace UnityEngine
     public class WWW : IDisposable
     {
         byte[] data;
-        public string url { get; private set; }
         public string error { get; private set; }
 
         public WWW(string url)
         {
-            this.url = url;
             if (url.StartsWith("file://"))
             {
                 string path = url.Substring("file://".Length);
@@ -71,9 +69,6 @@ namespace UnityEngine
                 error = "Could not resolve host: no network here";
         }
 
-        public bool isDone { get { return true; } }
-        public byte[] bytes { get { return data ?? new byte[0]; } }
-        public string text { get { return data == null ? "" : System.Text.Encoding.UTF8.GetString(data); } }
         public Texture2D textureNonReadable
         {
             get

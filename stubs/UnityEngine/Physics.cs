@@ -8,9 +8,7 @@ namespace UnityEngine
     public struct Bounds
     {
         public Vector3 min, max;
-        public Vector3 center { get { return (min + max) * 0.5f; } }
         public Vector3 size { get { return max - min; } }
-        public Vector3 extents { get { return size * 0.5f; } }
     }
 
     public class Collider : Component

@@ -49,8 +49,6 @@ namespace UnityEngine
         }
     }
 
-    public class Shader : Object { }
-
     // Named textures, colours, texture scales and offsets.
     public class Material : Object
     {
@@ -95,7 +93,6 @@ namespace UnityEngine
         }
 
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
         public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
         public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
     }
@@ -122,7 +119,6 @@ namespace UnityEngine
                 }
                 return _own;
             }
-            set { _shared = _own = value; }
         }
 
         internal override void OnCloned(Component original)
@@ -136,7 +132,6 @@ namespace UnityEngine
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
-        public Color color = Color.white;
     }
 
     public class LineRenderer : Renderer
@@ -159,7 +154,6 @@ namespace UnityEngine
     public class MeshFilter : Component
     {
         public Mesh mesh;
-        public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
     }
 
     public class Font : Object
@@ -228,7 +222,6 @@ namespace UnityEngine
             if (colors.Length != pixels.Length) throw new UnityException("SetPixels called with invalid number of pixels in the array");
             for (int i = 0; i < pixels.Length; i++) pixels[i] = colors[i];
         }
-        public Color GetPixel(int x, int y) { return pixels[Mathf.Clamp(y, 0, h - 1) * w + Mathf.Clamp(x, 0, w - 1)]; }
 
         public bool Resize(int width, int height)
         {
@@ -296,11 +289,10 @@ namespace UnityEngine
     {
         public Texture2D texture;
         public Rect rect;
-        public Vector2 pivot;
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { texture = texture, rect = rect, pivot = pivot, name = texture == null ? "" : texture.name };
+            return new Sprite { texture = texture, rect = rect, name = texture == null ? "" : texture.name };
         }
     }
 }

@@ -23,12 +23,12 @@ namespace UnityEngine.Events
         internal object[] arguments;
         internal UnityEventCallState state = UnityEventCallState.RuntimeOnly;
 
-        internal void Invoke(object[] eventArguments)
+        internal void Invoke()
         {
             if (target is Object && !(Object)target) return;
             try
             {
-                method.Invoke(target, method.GetParameters().Length == 0 ? new object[0] : arguments ?? eventArguments);
+                method.Invoke(target, arguments ?? new object[0]);
             }
             catch (TargetInvocationException e)
             {
@@ -51,12 +51,6 @@ namespace UnityEngine.Events
 
         internal abstract void RemoveRuntime();
         public void RemoveAllListeners() { RemoveRuntime(); }
-
-        protected void InvokePersistent(object[] args)
-        {
-            foreach (PersistentCall call in persistent.Where(c => c.state != UnityEventCallState.Off).ToArray())
-                call.Invoke(args);
-        }
 
         internal UnityEventBase CloneWith(Dictionary<Object, Object> map)
         {
@@ -81,7 +75,7 @@ namespace UnityEngine.Events
 
         public void Invoke()
         {
-            InvokePersistent(new object[0]);
+            foreach (PersistentCall p in persistent.Where(c => c.state != UnityEventCallState.Off).ToArray()) p.Invoke();
             foreach (UnityAction call in runtime.ToArray()) call();
         }
     }
@@ -91,12 +85,6 @@ namespace UnityEngine.Events
         List<UnityAction<T0>> runtime = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) { runtime.Add(call); }
         internal override void RemoveRuntime() { runtime = new List<UnityAction<T0>>(); }
-
-        public void Invoke(T0 arg0)
-        {
-            InvokePersistent(new object[] { arg0 });
-            foreach (UnityAction<T0> call in runtime.ToArray()) call(arg0);
-        }
     }
 }
 
@@ -110,7 +98,6 @@ namespace UnityEditor.Events
         }
 
         public static void AddPersistentListener(UnityEvent unityEvent, UnityAction call) { Add(unityEvent, call, null); }
-        public static void AddVoidPersistentListener(UnityEventBase unityEvent, UnityAction call) { Add(unityEvent, call, null); }
         public static void AddIntPersistentListener(UnityEventBase unityEvent, UnityAction<int> call, int argument)
         {
             Add(unityEvent, call, new object[] { argument });
@@ -159,7 +146,6 @@ namespace UnityEngine.UI
     {
         public string text = "";
         public Font font;
-        public Color color = Color.white;
     }
 
     public class Image : Behaviour
@@ -185,10 +171,7 @@ namespace UnityEngine.UI
         public float value;
     }
 
-    public class Slider : Behaviour
-    {
-        public float value;
-    }
+    public class Slider : Behaviour { }
 
     public class ScrollRect : Behaviour
     {
