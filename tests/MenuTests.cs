@@ -163,7 +163,7 @@ public class MenuTests
     [Fact]
     public void LoggedOutShareAndVisitPageLogInFirstAndVisitStartsNoPhotoShare()
     {
-        var host = new Host().Run("button BtnInApp", "button BtnShareInApp", "state");
+        var host = new Host().Run("button BtnInApp", "button BtnShareInApp", "frames 2", "state");
 
         Assert.Equal("", host.Errors);
         Assert.Equal(new[] { "[Facebook] Login email", "[Facebook] Feed" }, Lines(host, "[Facebook] ").Skip(1));
@@ -183,11 +183,12 @@ public class MenuTests
     public void ShareTakesScreenshotSetsNetworkTextAndPostsOrHandsToDevice()
     {
         var host = new Host().Run("button BtnNewDesign", "button BtnNext1", "button BtnNext2",
-            "button BtnShareFacebook", "frames 5", "text InputShare", "image ImageShare", "button BtnSharePost", "state",
+            "button BtnShareFacebook", "frames 5", "text InputShare", "image ImageShare", "button BtnSharePost", "frames 5", "state",
+            "button FacebookLoadingGear",                          // answered, so the gear is off again
             "button BtnShareInstagram", "frames 5", "text InputShare", "button BtnSharePost",
             "button BtnShareTwitter", "frames 5", "text InputShare", "button BtnSharePost");
 
-        Assert.Equal("", host.Errors);
+        Assert.Equal("host: button FacebookLoadingGear: no active object FacebookLoadingGear", host.Errors.Trim());
         byte[] png = File.ReadAllBytes(host.PathOf("ShareScreenShoot.png"));
         Assert.Equal((800, 600), (png[18] << 8 | png[19], png[22] << 8 | png[23]));
         Assert.Equal("size=600x600", Lines(host, "image ImageShare=").Single().Split(' ').Last());

@@ -1,7 +1,8 @@
-// Stand-in for the Facebook Unity SDK (a sign-in service): not the real SDK. FB.Init calls back at once,
-// FB.Login logs in and grants the scopes asked for, FB.API answers /me/permissions with the granted ones and
-// takes posts, FB.Feed answers without error, FB.Canvas.Pay (billing) always answers unpaid. Every call answers
-// at once (the callback runs before the call returns) and prints a "[Facebook] ..." line to standard output.
+// Stand-in for the Facebook Unity SDK (a sign-in service): not the real SDK. FB.Init completes, FB.Login logs
+// in and grants the scopes asked for, FB.API answers /me/permissions with the granted ones and takes posts,
+// FB.Feed answers without error, FB.Canvas.Pay (billing) always answers unpaid. As the SDK does, every call
+// returns first and answers on the next frame (Player.NextFrame); each prints a "[Facebook] ..." line to
+// standard output when it is made.
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -58,12 +59,17 @@ namespace Facebook
 		{
 			Console.WriteLine("[Facebook] Init");
 			if (onInitComplete != null)
-				onInitComplete();
+				Player.NextFrame(() => onInitComplete());
 		}
 
 		public static void Login(string scope = "", FacebookDelegate callback = null)
 		{
 			Console.WriteLine(("[Facebook] Login " + scope).TrimEnd());
+			Player.NextFrame(() => LoggedIn(scope, callback));
+		}
+
+		private static void LoggedIn(string scope, FacebookDelegate callback)
+		{
 			isLoggedIn = true;
 			if (scope != null)
 			{
@@ -80,7 +86,8 @@ namespace Facebook
 			JsonObject answer = new JsonObject();
 			answer["is_logged_in"] = true;
 			answer["granted_scopes"] = granted;
-			Answer(callback, new FBResult(answer.ToJsonString()));
+			if (callback != null)
+				callback(new FBResult(answer.ToJsonString()));
 		}
 
 		public static void Logout()
@@ -139,7 +146,7 @@ namespace Facebook
 		private static void Answer(FacebookDelegate callback, FBResult result)
 		{
 			if (callback != null)
-				callback(result);
+				Player.NextFrame(() => callback(result));
 		}
 
 		public static class Canvas
