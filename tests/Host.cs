@@ -12,6 +12,7 @@ public sealed class Host
     public string Data { get; }
     public string Output { get; private set; } = "";
     public string Errors { get; private set; } = "";
+    public string Culture { get; init; }   // the host's LC_ALL, where a test sets one
 
     static readonly List<string> folders = new();
 
@@ -37,6 +38,7 @@ public sealed class Host
             RedirectStandardOutput = true,
             RedirectStandardError = true,
         };
+        if (Culture != null) info.Environment["LC_ALL"] = Culture;
         using var process = Process.Start(info);
         var output = process.StandardOutput.ReadToEndAsync();
         var errors = process.StandardError.ReadToEndAsync();

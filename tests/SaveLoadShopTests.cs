@@ -115,11 +115,14 @@ public class SaveLoadShopTests
         Assert.Equal(saved, Nails(host.State(1)));
         Assert.Contains("4825 255,215,0 1201 1 1", saved);
         // Saved again, the loaded stickers and rhinestones are where and as large as first saved.
-        var first = XElement.Load(host.PathOf("Save/XML/SakaSave2.xml")).Elements("nokatItem").ElementAt(1).Elements();
-        var again = XElement.Load(host.PathOf("Save/XML/SakaSave3.xml")).Elements("nokatItem").ElementAt(1).Elements();
+        IEnumerable<XElement> Saved(Host h, int n) => XElement.Load(h.PathOf("Save/XML/SakaSave" + n + ".xml")).Elements("nokatItem").ElementAt(1).Elements();
         string Place(IEnumerable<XElement> items) => string.Join(";", items.SelectMany(e => e.Attributes())
             .Where(a => a.Name.LocalName.StartsWith("localPosition") || a.Name.LocalName.StartsWith("localScale") || a.Name == "mesh"));
-        Assert.Equal(Place(first), Place(again));
+        Assert.Equal(Place(Saved(host, 2)), Place(Saved(host, 3)));
+        // So too where the culture writes a decimal comma.
+        var comma = new Host { Culture = "de_DE.UTF-8" }.Run(With(PaintIndex, "button BtnSave", "frames 10", "button BtnMainMenu", "frames 40",
+            "button BtnLoad", "frames 60", "button Load#2", "frames 20", "button BtnNext2", "frames 40", "button BtnSave", "frames 10"));
+        Assert.Equal(Place(Saved(comma, 2)), Place(Saved(comma, 3)));
         // Preset 0 (Resources/XML/SakaSave0, blank StreamingAssets textures) replaces the loaded nails.
         Assert.Equal("1", host.State(2)["skin"]);
         Assert.Equal("0 - 0 1 1 0 - 0 1 0 0 - 0 0 1 0 - 0 0 0 0 - 0 0 2", Nails(host.State(2)));

@@ -375,7 +375,7 @@ public class Parser {
 					nG = float.Parse(cirkonXml2.Attribute("green2").Value,CultureInfo.InvariantCulture);
 					nB = float.Parse(cirkonXml2.Attribute("blue2").Value,CultureInfo.InvariantCulture);
 					nA = float.Parse(cirkonXml2.Attribute("alpha2").Value,CultureInfo.InvariantCulture);
-					tempCirkon.refractionColor = new Color(nR/255,nG/255,nB/255,nA);
+					tempCirkon.refractionColor = new Color(nR,nG,nB,nA);
 					
 					tempJewel.listCirkon.Add(tempCirkon);
 				}
@@ -409,17 +409,17 @@ public class Parser {
 				xmlStikerItem.SetAttributeValue("texOffsetY",sticTemp.texOffsetY.ToString());
 				xmlStikerItem.SetAttributeValue("price",sticTemp.price.ToString());
 				
-				xmlStikerItem.SetAttributeValue("localPositionX",sticTemp.localPosition.x.ToString());
-				xmlStikerItem.SetAttributeValue("localPositionY",sticTemp.localPosition.y.ToString());
-				xmlStikerItem.SetAttributeValue("localPositionZ",sticTemp.localPosition.z.ToString());
+				xmlStikerItem.SetAttributeValue("localPositionX",sticTemp.localPosition.x.ToString(CultureInfo.InvariantCulture));
+				xmlStikerItem.SetAttributeValue("localPositionY",sticTemp.localPosition.y.ToString(CultureInfo.InvariantCulture));
+				xmlStikerItem.SetAttributeValue("localPositionZ",sticTemp.localPosition.z.ToString(CultureInfo.InvariantCulture));
 				
-				xmlStikerItem.SetAttributeValue("localScaleX",sticTemp.localScale.x.ToString());
-				xmlStikerItem.SetAttributeValue("localScaleY",sticTemp.localScale.y.ToString());
-				xmlStikerItem.SetAttributeValue("localScaleZ",sticTemp.localScale.z.ToString());
+				xmlStikerItem.SetAttributeValue("localScaleX",sticTemp.localScale.x.ToString(CultureInfo.InvariantCulture));
+				xmlStikerItem.SetAttributeValue("localScaleY",sticTemp.localScale.y.ToString(CultureInfo.InvariantCulture));
+				xmlStikerItem.SetAttributeValue("localScaleZ",sticTemp.localScale.z.ToString(CultureInfo.InvariantCulture));
 				
-				xmlStikerItem.SetAttributeValue("localRotationX",sticTemp.localRotation.x.ToString());
-				xmlStikerItem.SetAttributeValue("localRotationY",sticTemp.localRotation.y.ToString());
-				xmlStikerItem.SetAttributeValue("localRotationZ",sticTemp.localRotation.z.ToString());
+				xmlStikerItem.SetAttributeValue("localRotationX",sticTemp.localRotation.x.ToString(CultureInfo.InvariantCulture));
+				xmlStikerItem.SetAttributeValue("localRotationY",sticTemp.localRotation.y.ToString(CultureInfo.InvariantCulture));
+				xmlStikerItem.SetAttributeValue("localRotationZ",sticTemp.localRotation.z.ToString(CultureInfo.InvariantCulture));
 				
 				xmlNokatItem.Add(xmlStikerItem);
 			}
@@ -429,27 +429,27 @@ public class Parser {
 				xmlCirkonItem.SetAttributeValue("mesh",cirkonTemp.mesh);
 				xmlCirkonItem.SetAttributeValue("price",cirkonTemp.price.ToString());
 				
-				xmlCirkonItem.SetAttributeValue("baseColorR",cirkonTemp.baseColor.r.ToString());
-				xmlCirkonItem.SetAttributeValue("baseColorG",cirkonTemp.baseColor.g.ToString());
-				xmlCirkonItem.SetAttributeValue("baseColorB",cirkonTemp.baseColor.b.ToString());
-				xmlCirkonItem.SetAttributeValue("baseColorA",cirkonTemp.baseColor.a.ToString());
+				xmlCirkonItem.SetAttributeValue("baseColorR",cirkonTemp.baseColor.r.ToString(CultureInfo.InvariantCulture));
+				xmlCirkonItem.SetAttributeValue("baseColorG",cirkonTemp.baseColor.g.ToString(CultureInfo.InvariantCulture));
+				xmlCirkonItem.SetAttributeValue("baseColorB",cirkonTemp.baseColor.b.ToString(CultureInfo.InvariantCulture));
+				xmlCirkonItem.SetAttributeValue("baseColorA",cirkonTemp.baseColor.a.ToString(CultureInfo.InvariantCulture));
 				
-				xmlCirkonItem.SetAttributeValue("refractionColorR",cirkonTemp.refractionColor.r.ToString());
-				xmlCirkonItem.SetAttributeValue("refractionColorG",cirkonTemp.refractionColor.g.ToString());
-				xmlCirkonItem.SetAttributeValue("refractionColorB",cirkonTemp.refractionColor.b.ToString());
-				xmlCirkonItem.SetAttributeValue("refractionColorA",cirkonTemp.refractionColor.a.ToString());
+				xmlCirkonItem.SetAttributeValue("refractionColorR",cirkonTemp.refractionColor.r.ToString(CultureInfo.InvariantCulture));
+				xmlCirkonItem.SetAttributeValue("refractionColorG",cirkonTemp.refractionColor.g.ToString(CultureInfo.InvariantCulture));
+				xmlCirkonItem.SetAttributeValue("refractionColorB",cirkonTemp.refractionColor.b.ToString(CultureInfo.InvariantCulture));
+				xmlCirkonItem.SetAttributeValue("refractionColorA",cirkonTemp.refractionColor.a.ToString(CultureInfo.InvariantCulture));
 				
-				xmlCirkonItem.SetAttributeValue("localPositionX",cirkonTemp.localPosition.x.ToString());
-				xmlCirkonItem.SetAttributeValue("localPositionY",cirkonTemp.localPosition.y.ToString());
-				xmlCirkonItem.SetAttributeValue("localPositionZ",cirkonTemp.localPosition.z.ToString());
+				xmlCirkonItem.SetAttributeValue("localPositionX",cirkonTemp.localPosition.x.ToString(CultureInfo.InvariantCulture));
+				xmlCirkonItem.SetAttributeValue("localPositionY",cirkonTemp.localPosition.y.ToString(CultureInfo.InvariantCulture));
+				xmlCirkonItem.SetAttributeValue("localPositionZ",cirkonTemp.localPosition.z.ToString(CultureInfo.InvariantCulture));
 				
-				xmlCirkonItem.SetAttributeValue("localScaleX",cirkonTemp.localScale.x.ToString());
-				xmlCirkonItem.SetAttributeValue("localScaleY",cirkonTemp.localScale.y.ToString());
-				xmlCirkonItem.SetAttributeValue("localScaleZ",cirkonTemp.localScale.z.ToString());
+				xmlCirkonItem.SetAttributeValue("localScaleX",cirkonTemp.localScale.x.ToString(CultureInfo.InvariantCulture));
+				xmlCirkonItem.SetAttributeValue("localScaleY",cirkonTemp.localScale.y.ToString(CultureInfo.InvariantCulture));
+				xmlCirkonItem.SetAttributeValue("localScaleZ",cirkonTemp.localScale.z.ToString(CultureInfo.InvariantCulture));
 				
-				xmlCirkonItem.SetAttributeValue("localRotationX",cirkonTemp.localRotation.x.ToString());
-				xmlCirkonItem.SetAttributeValue("localRotationY",cirkonTemp.localRotation.y.ToString());
-				xmlCirkonItem.SetAttributeValue("localRotationZ",cirkonTemp.localRotation.z.ToString());
+				xmlCirkonItem.SetAttributeValue("localRotationX",cirkonTemp.localRotation.x.ToString(CultureInfo.InvariantCulture));
+				xmlCirkonItem.SetAttributeValue("localRotationY",cirkonTemp.localRotation.y.ToString(CultureInfo.InvariantCulture));
+				xmlCirkonItem.SetAttributeValue("localRotationZ",cirkonTemp.localRotation.z.ToString(CultureInfo.InvariantCulture));
 				
 				
 				xmlNokatItem.Add(xmlCirkonItem);
@@ -470,15 +470,15 @@ public class Parser {
 					
 					xmlCirkonItem.SetAttributeValue("mesh",cirkonTemp.mesh);
 					
-					xmlCirkonItem.SetAttributeValue("red",cirkonTemp.baseColor.r.ToString());
-					xmlCirkonItem.SetAttributeValue("green",cirkonTemp.baseColor.g.ToString());
-					xmlCirkonItem.SetAttributeValue("blue",cirkonTemp.baseColor.b.ToString());
-					xmlCirkonItem.SetAttributeValue("alpha",cirkonTemp.baseColor.a.ToString());
+					xmlCirkonItem.SetAttributeValue("red",cirkonTemp.baseColor.r.ToString(CultureInfo.InvariantCulture));
+					xmlCirkonItem.SetAttributeValue("green",cirkonTemp.baseColor.g.ToString(CultureInfo.InvariantCulture));
+					xmlCirkonItem.SetAttributeValue("blue",cirkonTemp.baseColor.b.ToString(CultureInfo.InvariantCulture));
+					xmlCirkonItem.SetAttributeValue("alpha",cirkonTemp.baseColor.a.ToString(CultureInfo.InvariantCulture));
 					
-					xmlCirkonItem.SetAttributeValue("red2",cirkonTemp.refractionColor.r.ToString());
-					xmlCirkonItem.SetAttributeValue("green2",cirkonTemp.refractionColor.g.ToString());
-					xmlCirkonItem.SetAttributeValue("blue2",cirkonTemp.refractionColor.b.ToString());
-					xmlCirkonItem.SetAttributeValue("alpha2",cirkonTemp.refractionColor.a.ToString());
+					xmlCirkonItem.SetAttributeValue("red2",cirkonTemp.refractionColor.r.ToString(CultureInfo.InvariantCulture));
+					xmlCirkonItem.SetAttributeValue("green2",cirkonTemp.refractionColor.g.ToString(CultureInfo.InvariantCulture));
+					xmlCirkonItem.SetAttributeValue("blue2",cirkonTemp.refractionColor.b.ToString(CultureInfo.InvariantCulture));
+					xmlCirkonItem.SetAttributeValue("alpha2",cirkonTemp.refractionColor.a.ToString(CultureInfo.InvariantCulture));
 					
 					xmlJewelItem.Add(xmlCirkonItem);
 				}

@@ -11,6 +11,11 @@ public class SoundManager : MonoBehaviour
     public static bool soundOn;
     void Awake()
     {
+        if (FindObjectsOfType(GetType()).Length > 1)
+        {
+            DestroyImmediate(gameObject);
+            return;
+        }
         click = transform.FindChild("SoundClick").gameObject;
         shutter = transform.FindChild("SoundShutter").gameObject;
         buy = transform.FindChild("SoundBuy").gameObject;
@@ -25,11 +30,6 @@ public class SoundManager : MonoBehaviour
             SoundOn();
         }
         DontDestroyOnLoad(gameObject);
-
-        if (FindObjectsOfType(GetType()).Length > 1)
-        {
-            DestroyImmediate(gameObject);
-        }
     }
 
     // Use this for initialization

@@ -215,6 +215,7 @@ public class Farbanje : MonoBehaviour {
 		{
 			if (listUndo.Count > 1)
 			{
+				Destroy(listUndo[listUndo.Count - 1]);
 				listUndo.RemoveAt(listUndo.Count - 1);
 				if (listUndo.Count == 1)
 					GameObject.Find("UiCanvasMainMenu").GetComponent<ApplicationScript>().HideUndoButton();
@@ -234,6 +235,7 @@ public class Farbanje : MonoBehaviour {
 		{
 			if (listUndoMaskaSljokice.Count > 1)
 			{
+				Destroy(listUndoMaskaSljokice[listUndoMaskaSljokice.Count - 1]);
 				listUndoMaskaSljokice.RemoveAt(listUndoMaskaSljokice.Count - 1);
 			}
 			if (listUndoMaskaSljokice.Count > 0)
@@ -768,7 +770,7 @@ public class Farbanje : MonoBehaviour {
             Debug.Log("dimenzijeCetkice" + dimenzijeCetkice);
 			poluvisinaCetkice = (int)Mathf.Floor((dimenzijeCetkice.y - 1) / 2);
 			polusirinaCetkice = (int)Mathf.Floor((dimenzijeCetkice.x - 1) / 2);
-			cetIndexCentra = (int)Mathf.Floor(dimenzijeCetkice.x * dimenzijeCetkice.y / 2);
+			cetIndexCentra = poluvisinaCetkice * dimenzijeCetkice.x + polusirinaCetkice;
 		}
 		
 

@@ -321,13 +321,13 @@ public class LanguageManager : MonoBehaviour
 
 			listPopUpText[1].naslov = ArabicFixer.Fix(listPopUpText[1].naslov, false, false);
 			listPopUpText[1].pitanje = ArabicFixer.Fix(listPopUpText[1].pitanje, false, false);
-			listPopUpText[1].buttonNo = ArabicFixer.Fix(listPopUpText[0].buttonNo, false, false);
-			listPopUpText[1].buttonYes = ArabicFixer.Fix(listPopUpText[0].buttonYes, false, false);
+			listPopUpText[1].buttonNo = ArabicFixer.Fix(listPopUpText[1].buttonNo, false, false);
+			listPopUpText[1].buttonYes = ArabicFixer.Fix(listPopUpText[1].buttonYes, false, false);
 
 			listPopUpText[2].naslov = ArabicFixer.Fix(listPopUpText[2].naslov, false, false);
 			listPopUpText[2].pitanje = ArabicFixer.Fix(listPopUpText[2].pitanje, false, false);
-			listPopUpText[2].buttonNo = ArabicFixer.Fix(listPopUpText[0].buttonNo, false, false);
-			listPopUpText[2].buttonYes = ArabicFixer.Fix(listPopUpText[0].buttonYes, false, false);
+			listPopUpText[2].buttonNo = ArabicFixer.Fix(listPopUpText[2].buttonNo, false, false);
+			listPopUpText[2].buttonYes = ArabicFixer.Fix(listPopUpText[2].buttonYes, false, false);
 
 			shareText = ArabicFixer.Fix(shareText, false, false);
 			btnShare = ArabicFixer.Fix(btnShare, false, false);
