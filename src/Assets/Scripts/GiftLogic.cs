@@ -10,7 +10,6 @@ public class GiftLogic : MonoBehaviour
 	 */
     private Dictionary<string, int> dicNotifikacijeID;
     private Dictionary<string, string> dicNotifikacijeText;
-    private static Dictionary<string, int> ax;
 
     int[] dani = { 2, 2, 2, 2, 2, 2, 2, 2, 2, 2, 2, 2, 2, 2, 2 };
 

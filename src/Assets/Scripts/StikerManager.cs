@@ -43,7 +43,7 @@ public class StikerManager : MonoBehaviour {
         Vector3 newItemPosition = FindFreePlaceToSetNewItem(go, stikerGO.gameObject);
         go.transform.position = newItemPosition;
 
-        base.gameObject.GetComponent<Stikerovanje>().ShowStikerCommandHolder(go);
+        gameObject.GetComponent<Stikerovanje>().ShowStikerCommandHolder(go);
         RaycastHit pogodak;
         int layerMask = 1 << 9;
         Vector3 screenPos = GameObject.Find("SceneCamera").camera.WorldToScreenPoint(go.transform.position);
@@ -68,7 +68,7 @@ public class StikerManager : MonoBehaviour {
         Vector3 newItemPosition = FindFreePlaceToSetNewItem(go, null);
         go.transform.position = newItemPosition;
 
-        base.gameObject.GetComponent<Stikerovanje>().ShowStikerCommandHolder(go);
+        gameObject.GetComponent<Stikerovanje>().ShowStikerCommandHolder(go);
         RaycastHit pogodak;
         int layerMask = 1 << 9;
         Vector3 screenPos = GameObject.Find("SceneCamera").camera.WorldToScreenPoint(go.transform.position);
@@ -114,7 +114,7 @@ public class StikerManager : MonoBehaviour {
 		Vector3 newItemPosition = FindFreePlaceToSetNewItem(go, cirkonGO.gameObject);
 		go.transform.position = newItemPosition;
 
-        base.gameObject.GetComponent<Stikerovanje>().ShowStikerCommandHolder(go);
+        gameObject.GetComponent<Stikerovanje>().ShowStikerCommandHolder(go);
         RaycastHit pogodak;
         int layerMask = 1 << 9;
         Vector3 screenPos = GameObject.Find("SceneCamera").camera.WorldToScreenPoint(go.transform.position);
@@ -139,7 +139,7 @@ public class StikerManager : MonoBehaviour {
         Vector3 newItemPosition = FindFreePlaceToSetNewItem(go, null);
         go.transform.position = newItemPosition;
 
-        base.gameObject.GetComponent<Stikerovanje>().ShowStikerCommandHolder(go);
+        gameObject.GetComponent<Stikerovanje>().ShowStikerCommandHolder(go);
         RaycastHit pogodak;
         int layerMask = 1 << 9;
         Vector3 screenPos = GameObject.Find("SceneCamera").camera.WorldToScreenPoint(go.transform.position);

@@ -208,7 +208,4 @@ public class NokatBase : MonoBehaviour
 		GetCirkonList ();
 		return nokatItem;
 	}
-
-
-	static Dictionary<string, int> ap;
 }

@@ -6,8 +6,6 @@ using System;
 public class ScrollManager : MonoBehaviour
 {
 
-	private static Dictionary<string, int> av;
-
 	public static Sprite[] spritePaterenThumb;
 	public static Dictionary<string, Sprite> dicSpritePaterenThumb;
 	public static Dictionary<string, Sprite> dicSpriteStickerThumb;
