@@ -108,8 +108,8 @@ public class AnimationSaka : MonoBehaviour {
         }
     }
     public void SetLookAt() {
-        GameObject objectParser = Parser.getSakaObject(targetIndex);
-           transform.LookAt(objectParser.transform.position);
+        GameObject trenutniPrstic = Parser.getSakaObject(targetIndex);
+           transform.LookAt(trenutniPrstic.transform.position);
     }
 
     IEnumerator Movement(Vector3 target) {

@@ -346,16 +346,16 @@ public class Parser {
 				tempNokat.listCirkoni.Add(tempCirkon);
 			}
 			IEnumerable<XElement> jewelXml = from item in nokatXml.Elements("jewelItem") select item;
-			foreach(XElement jeliwlX in jewelXml){
+			foreach(XElement jewelItemXml in jewelXml){
 				
 				JewelItem tempJewel = new JewelItem();
 				
-				tempJewel.mesh = jeliwlX.Attribute("mesh").Value;
-				tempJewel.price = int.Parse(jeliwlX.Attribute("price").Value);
-				tempJewel.materialDragulj0 = jeliwlX.Attribute("materialDragulj0").Value;
-				tempJewel.materialDragulj1 = jeliwlX.Attribute("materialDragulj1").Value;
-				tempJewel.materialDragulj2 = jeliwlX.Attribute("materialDragulj2").Value;
-				IEnumerable<XElement> cirkonXml = from item in jeliwlX.Elements("CIRKONI") select item;
+				tempJewel.mesh = jewelItemXml.Attribute("mesh").Value;
+				tempJewel.price = int.Parse(jewelItemXml.Attribute("price").Value);
+				tempJewel.materialDragulj0 = jewelItemXml.Attribute("materialDragulj0").Value;
+				tempJewel.materialDragulj1 = jewelItemXml.Attribute("materialDragulj1").Value;
+				tempJewel.materialDragulj2 = jewelItemXml.Attribute("materialDragulj2").Value;
+				IEnumerable<XElement> cirkonXml = from item in jewelItemXml.Elements("CIRKONI") select item;
 				
 				foreach(XElement cirkonXml2 in cirkonXml){
 					CirkonItem tempCirkon = new CirkonItem();

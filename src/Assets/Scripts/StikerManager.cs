@@ -128,12 +128,12 @@ public class StikerManager : MonoBehaviour {
 
     public void AddCirkon(CirkonItem data)
     {
-        Vector3 veliciniGodetPozu = cirkon.transform.localScale;
+        Vector3 statickoCirkonScale = cirkon.transform.localScale;
         GameObject go = (GameObject)Instantiate(cirkon, startPosition, cirkon.transform.rotation);
         go.transform.parent = currentNail.FindChild("CirkonHolder").transform;
         go.transform.localPosition = startPosition;
         go.transform.localRotation = new Quaternion(0, 0, 0, 0);
-        go.transform.localScale = veliciniGodetPozu;
+        go.transform.localScale = statickoCirkonScale;
         go.GetComponent<Cirkon>().SetCirkon(data.GetCopy());
 
         Vector3 newItemPosition = FindFreePlaceToSetNewItem(go, null);

@@ -134,7 +134,7 @@ public class NokatBase : MonoBehaviour
 		
 		if (File.Exists(filePath))
 		{
-			Texture2D fileData;
+			Texture2D texture;
 			using (FileStream fs = new FileStream (filePath, FileMode.Open, FileAccess.Read))
 			{
 				byte[] buffer = new byte[fs.Length];
@@ -157,10 +157,10 @@ public class NokatBase : MonoBehaviour
 					length -= bytesRead;
 				}
 			
-				fileData = new Texture2D (512, 512, TextureFormat.ARGB32, false);
-				fileData.LoadImage (buffer);
+				texture = new Texture2D (512, 512, TextureFormat.ARGB32, false);
+				texture.LoadImage (buffer);
 			}
-			return fileData;
+			return texture;
 		}
 		else
 		{

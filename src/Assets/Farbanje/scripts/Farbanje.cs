@@ -541,7 +541,7 @@ public class Farbanje : MonoBehaviour {
 	int prored = 0;
 	void NamestiListuBojaZaTexturu(Point[] arrayOfPozicije, int n, bool isEndOfLine)
 	{
-		int dimenzijeCetkiceIndex = 0;
+		int indexPikselaMaske = 0;
 
 		for (int i = 0; i < n; i++)
 		{
@@ -587,7 +587,7 @@ public class Farbanje : MonoBehaviour {
 			texPozicija = arrayOfPozicije[i];//tacka u odnosu na texturu
 			indexPiksela = texPozicija.x + texPozicija.y * dimenzijeFarbe.x; //tacka u lokalnoj bafer koordinati
 
-			dimenzijeCetkiceIndex = texPozicija.x / 2 + texPozicija.y / 2 * dimenzijeFarbe.x / 2; //ovo valjda zbog maske sljokice znaci upola manja od teksture
+			indexPikselaMaske = texPozicija.x / 2 + texPozicija.y / 2 * dimenzijeFarbe.x / 2; //ovo valjda zbog maske sljokice znaci upola manja od teksture
 
 
 			if (texPozicija.x < polusirinaCetkice)
@@ -649,7 +649,7 @@ public class Farbanje : MonoBehaviour {
 					
 
 
-					int brIndMaske = dimenzijeCetkiceIndex + brY / 2 * dimenzijeFarbe.x / 2 + brX / 2;
+					int brIndMaske = indexPikselaMaske + brY / 2 * dimenzijeFarbe.x / 2 + brX / 2;
 
 					if (lakType == "glitter")
 					{

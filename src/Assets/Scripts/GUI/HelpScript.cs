@@ -17,12 +17,12 @@ public class HelpScript : MonoBehaviour
     {
         foreach (Transform child in root.transform)
         {
-            GameObject child2 = child.gameObject;
+            GameObject childObject = child.gameObject;
             
-            if (child2.transform.GetComponent<Button>() != null || child2.transform.GetComponent<Slider>() != null || child2.transform.GetComponent<ScrollRect>() != null || child2.transform.GetComponent<Scrollbar>() != null)
-                child2.AddComponent("ScrollBarDisableRotOfModel");
+            if (childObject.transform.GetComponent<Button>() != null || childObject.transform.GetComponent<Slider>() != null || childObject.transform.GetComponent<ScrollRect>() != null || childObject.transform.GetComponent<Scrollbar>() != null)
+                childObject.AddComponent("ScrollBarDisableRotOfModel");
 
-            AddScirptToGuiELements(child2);
+            AddScirptToGuiELements(childObject);
         }
     }
 
@@ -30,14 +30,14 @@ public class HelpScript : MonoBehaviour
     {
         foreach (Transform child in root.transform)
         {
-            GameObject child2 = child.gameObject;
+            GameObject childObject = child.gameObject;
             
-            Button btn = child2.transform.GetComponent<Button>();
+            Button btn = childObject.transform.GetComponent<Button>();
             if (btn != null)
                 btn.onClick.AddListener(ClickSound);
             
 
-            AddClickListenerToButtons(child2);
+            AddClickListenerToButtons(childObject);
         }
     }
 

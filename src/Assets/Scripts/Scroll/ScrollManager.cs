@@ -47,24 +47,24 @@ public class ScrollManager : MonoBehaviour
 		switch (name)
 		{
 			case "BRUSH":
-				List <System.Object> lBrush = Parser.GetCategoryShop(name);
-				scroll.AddList("ScrollItemBrush", lBrush);
+				List <System.Object> listItems = Parser.GetCategoryShop(name);
+				scroll.AddList("ScrollItemBrush", listItems);
 				break;
 			case "LAKOVI":
-				lBrush = Parser.GetCategoryShop(name);
-				scroll.AddList("ScrolItemLak", lBrush);
+				listItems = Parser.GetCategoryShop(name);
+				scroll.AddList("ScrolItemLak", listItems);
 				break;
 			case "PATERNS":
-				lBrush = Parser.GetCategoryShop(name);
-				scroll.AddList("ScrollItemPatern", lBrush);
+				listItems = Parser.GetCategoryShop(name);
+				scroll.AddList("ScrollItemPatern", listItems);
 				break;
 			case "STICKERS":
-				lBrush = Parser.GetCategoryShop(name);
-				scroll.AddList("ScrollItemSticker", lBrush);
+				listItems = Parser.GetCategoryShop(name);
+				scroll.AddList("ScrollItemSticker", listItems);
 				break;
 			case "CIRKONI":
-				lBrush = Parser.GetCategoryShop(name);
-				scroll.AddList("ScrollItemCirkon", lBrush);
+				listItems = Parser.GetCategoryShop(name);
+				scroll.AddList("ScrollItemCirkon", listItems);
 				break;
 			default :
 				Debug.LogError("Pozvana je kategorija sa razlicitim imenom: - " + name);
