@@ -66,8 +66,7 @@ public class Parser {
 				StikerManager.currentNail = getSakaObject(index).transform;
 				lastPrstPresed = index;
 			}
-			Vector3 tmp = new Vector3(listCameraMove[index].x,listCameraMove[index].y,listCameraMove[index].z);
-			return tmp;
+			return listCameraMove[index];
 		}
 		Debug.Log("return ZERO");
 		return Vector3.zero;

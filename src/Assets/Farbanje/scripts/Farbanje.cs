@@ -653,11 +653,11 @@ public class Farbanje : MonoBehaviour {
 
 					if (lakType == "glitter")
 					{
-						byte zero = (byte)0;
+						byte zero = 0;
 						arrayFarbeMaskaSljokice[brIndMaske] = new Color32 (zero, zero, zero, (byte)(Mathf.Clamp(arrayFarbeMaskaSljokice[brIndMaske].a + bojaCetkice.a, 0, 255)));
 					}
 					else{
-						byte full = (byte)255;
+						byte full = 255;
 						arrayFarbeMaskaSljokice[brIndMaske] = new Color32 (full, full, full, (byte)(Mathf.Clamp(arrayFarbeMaskaSljokice[brIndMaske].a - bojaCetkice.a, 0, 255)));
 					}
 
@@ -828,7 +828,7 @@ public class Farbanje : MonoBehaviour {
                 tempColor = arrayPretvaranje[(paternY * 256 + i / 2) * 1024 + paternX * 256 + j / 2];
                 tempColor = new Color(tempColor.r * bojaPatern.r, tempColor.g * bojaPatern.g, tempColor.b * bojaPatern.b, tempColor.a);
                 bojaFarbe = arrayFarbe[i * 512 + j];
-                bojaCetkice = (Color32)tempColor;
+                bojaCetkice = tempColor;
 
                 for (int k = 0; k < 3; ++k)
                 {
@@ -856,12 +856,12 @@ public class Farbanje : MonoBehaviour {
                 int ind = i / 2 * 256 + j / 2;
                 if (lakType == "glitter")
                 {
-                    byte zero = (byte)0;
+                    byte zero = 0;
                     arrayFarbeMaskaSljokice[ind] = new Color32(zero, zero, zero, (byte)(Mathf.Clamp(arrayFarbeMaskaSljokice[ind].a + bojaCetkice.a, 0, 255)));
                 }
                 else
                 {
-                    byte full = (byte)255;
+                    byte full = 255;
                     arrayFarbeMaskaSljokice[ind] = new Color32(full, full, full, (byte)(Mathf.Clamp(arrayFarbeMaskaSljokice[ind].a - bojaCetkice.a, 0, 255)));
                 }
 

@@ -251,8 +251,7 @@ public class SakaBase : MonoBehaviour {
 		byte[] bytes = textureShare.EncodeToPNG ();
 		File.WriteAllBytes (Parser.GetDataPath () + "/ShareScreenShoot.png", bytes); 
 		if (textureShare != null) {
-			Sprite spriteShare = new Sprite();
-			spriteShare = Sprite.Create(textureShare,new Rect((textureShare.width-textureShare.height)/2,0,textureShare.height,textureShare.height),new Vector2(0,0));
+			Sprite spriteShare = Sprite.Create(textureShare,new Rect((textureShare.width-textureShare.height)/2,0,textureShare.height,textureShare.height),new Vector2(0,0));
 			uiImgShare.sprite = spriteShare;
 		} else {
 			Debug.LogError ("Textura screen shoot shared je prazna - null");

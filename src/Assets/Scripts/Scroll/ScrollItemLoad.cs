@@ -244,8 +244,7 @@ public class ScrollItemLoad : ScrollItem <SaveItem>
 		
 		if(tex != null)
 		{
-			Sprite sp = new Sprite();
-			sp = Sprite.Create(tex, new Rect((tex.width - tex.height)/2, 0, tex.height, tex.height),new Vector2(0,0));
+			Sprite sp = Sprite.Create(tex, new Rect((tex.width - tex.height)/2, 0, tex.height, tex.height),new Vector2(0,0));
 			gameObject.transform.FindChild("ThumbMask").FindChild("ThumbLoad").GetComponent<Image>().sprite = sp;
 		}
 		yield return new WaitForEndOfFrame();
