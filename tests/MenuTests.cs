@@ -237,13 +237,18 @@ public class MenuTests
             "text textBtnYes", "text textBtnNo", "button BtnNo", "button BtnLoadExit",
             "button BtnNewDesign", "button BtnNext1", "button BtnReset", "text PopUpYesNo/textNaslov", "text PopUpYesNo/textPitanje",
             "button BtnNo", "button BtnBack2", "button BtnBack1",
-            "button BtnOptions", "button FacebookLoginButton", "frames 150", "state", "frames 40", "state");
+            "button BtnOptions", "button FacebookLoginButton", "frames 150", "state", "frames 40", "state",
+            "button BtnOptionsBack", "button BtnNewDesign", "button BtnNext1", "button BtnNext2", "button BtnShareFacebook",
+            "button BtnSharePost", "frames 5", "state", "frames 150", "state", "frames 30", "state");
 
         Assert.Equal("", host.Errors);
         Assert.Equal(new[] { "Delete save", "Do you want to delete the save?", "Yes", "No",
             "ResetAll design", "Do you want to remove the design from the whole foot?" },
             Lines(host, "text ").Select(l => l.Substring(l.IndexOf('=') + 1).Replace(" font=RegularFont", "")));
         Assert.Equal(("Login successfull", "-"), (host.State(0)["popup"], host.State(1)["popup"]));
+        // Posting logs in for publishing ("Login successfull") and then shows "Image Posted!" at once: that second alert
+        // stays its own three seconds.
+        Assert.Equal(new[] { "Image Posted!", "Image Posted!", "-" }, Enumerable.Range(2, 3).Select(i => host.State(i)["popup"]));
     }
 
     [Fact]

@@ -102,7 +102,7 @@ public class SaveLoadShopTests
     [Fact]
     public void LoadBringsBackASavedDesignAfterARestartAndAPresetFromTheGamesFiles()
     {
-        var host = new Host().Run(With(PaintIndex, "state", "button BtnSave", "frames 10"));
+        var host = new Host().Run(With(PaintIndex, "state", "send Foot02 SetShape Square", "button BtnSave", "frames 10"));
         string saved = Nails(host.State());
 
         host.Run("state", "button BtnLoad", "frames 60", "button Load#2", "frames 20", "state", "button BtnNext2", "frames 40",
@@ -119,6 +119,7 @@ public class SaveLoadShopTests
         string Place(IEnumerable<XElement> items) => string.Join(";", items.SelectMany(e => e.Attributes())
             .Where(a => a.Name.LocalName.StartsWith("localPosition") || a.Name.LocalName.StartsWith("localScale") || a.Name == "mesh"));
         Assert.Equal(Place(Saved(host, 2)), Place(Saved(host, 3)));
+        Assert.Equal("Square", (string)XElement.Load(host.PathOf("Save/XML/SakaSave3.xml")).Attribute("noktiShape"));
         // So too where the culture writes a decimal comma.
         var comma = new Host { Culture = "de_DE.UTF-8" }.Run(With(PaintIndex, "button BtnSave", "frames 10", "button BtnMainMenu", "frames 40",
             "button BtnLoad", "frames 60", "button Load#2", "frames 20", "button BtnNext2", "frames 40", "button BtnSave", "frames 10"));
@@ -146,6 +147,17 @@ public class SaveLoadShopTests
         Assert.All(SaveFiles("2"), f => Assert.False(File.Exists(host.PathOf(f)), f));
         Assert.Equal(new[] { "0", "1" }, SavedItems(host).Select(e => e.Attribute("indexName").Value));
         Assert.Equal("host: text ButtonEmpty(Clone)/Image/Text#3: no text object named ButtonEmpty(Clone)/Image/Text#3", host.Errors.Trim());
+
+        // Five frames after the list opens the newest save's thumbnail is being read, holding one of the two read slots.
+        // Deleted then, twice, the slots are given back: the last save's thumbnail still loads.
+        string[] deleteWhileReading = { "button BtnLoad", "frames 5", "button Delete#1", "button BtnYes", "frames 60" };
+        var reading = new Host().Run(With(With(SaveBlank, "frames 65", "button BtnSave", "frames 65", "button BtnSave", "frames 65",
+            "button BtnMainMenu", "frames 40"), With(With(deleteWhileReading, "button BtnLoadExit", "frames 40"), With(deleteWhileReading,
+            "frames 60", "state", "image ThumbMask/ThumbLoad#1"))));
+
+        Assert.Equal("", reading.Errors);
+        Assert.Equal("2,0,1", reading.State()["saves"]);
+        Assert.Contains("image ThumbMask/ThumbLoad#1= size=150x150", reading.Output);
     }
 
     [Fact]
@@ -179,12 +191,16 @@ public class SaveLoadShopTests
         host.SetPref("isFirstStartPlayer", "int", "1");
         host.SetPref("myMoney", "int", "150");
         host.Run(With(ToEdit, "button ModulsColor", "button ButtonEmpty(Clone)#3", "button ButtonEmpty(Clone)#3", "frames 40",
-            "button ButtonEmpty(Clone)#4", "button ButtonEmpty(Clone)#4", "state", "frames 175", "state", "frames 10", "state"));
+            "button ButtonEmpty(Clone)#4", "button ButtonEmpty(Clone)#4", "state", "frames 175", "state", "frames 10", "state",
+            "button BtnInAppClose", "frames 40", "button ButtonEmpty(Clone)#4", "frames 60", "state", "frames 130", "state"));
 
         Assert.Equal("", host.Errors);
         Assert.Equal("0 0 0,0,255,255 BuildMode2", Of(host.State(0), "money", "shown", "color", "menu"));
         Assert.Equal("No more money! No more money!", host.State(0)["popup"] + " " + host.State(1)["popup"]);
         Assert.Equal("InApp - 0", Of(host.State(2), "menu", "popup", "money"));
+        // The next alert shows its full time too, and again leads to the InApp menu.
+        Assert.Equal("BuildMode2 No more money!", Of(host.State(3), "menu", "popup"));
+        Assert.Equal("InApp -", Of(host.State(4), "menu", "popup"));
         Assert.Equal(1, Count(host.Output, "[Audio] SoundBuy"));
         Assert.DoesNotContain(Prefs(host), l => l.StartsWith("lak04"));
         Assert.Contains("myMoney\tint\t0", Prefs(host));

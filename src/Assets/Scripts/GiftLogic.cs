@@ -77,7 +77,7 @@ public class GiftLogic : MonoBehaviour
             dicNotifikacijeID = new Dictionary<string, int>();
             dicNotifikacijeID.Add("backGame", 1112330);
             dicNotifikacijeID.Add("novaDreska", 1112331);
-            dicNotifikacijeID.Add("nextOnSale", 1112332);
+            dicNotifikacijeID.Add("nextOnSale", 1112333);
             dicNotifikacijeID.Add("dailyRewards", 1112332);
         }
 

@@ -280,6 +280,7 @@ public class Parser {
 		XElement xml = XElement.Parse(result);
 		SakaItem sakaitem = new SakaItem();
 		sakaitem.bojaKozeIndex = int.Parse(xml.Attribute("bojaKozeIndex").Value);
+		sakaitem.noktiShape = (string)xml.Attribute("noktiShape");
 		
 		int nokatIndex = 1;
 		IEnumerable<XElement> noktiXml = from item in xml.Elements("nokatItem") select item;

@@ -132,7 +132,7 @@ public class StikerManager : MonoBehaviour {
         GameObject go = (GameObject)Instantiate(cirkon, startPosition, cirkon.transform.rotation);
         go.transform.parent = currentNail.FindChild("CirkonHolder").transform;
         go.transform.localPosition = startPosition;
-        go.transform.localRotation = new Quaternion(0, 0, 0, 0);
+        go.transform.localRotation = new Quaternion(0, 0, 0, 1);
         go.transform.localScale = statickoCirkonScale;
         go.GetComponent<Cirkon>().SetCirkon(data.GetCopy());
 

@@ -13,7 +13,9 @@ public class PopUpInfo :  MonoBehaviour {
 		textPitanje.text = info;
 		textBtnClose.text = LanguageManager.btnClose;
 		gameObject.SetActive (true);
-		GameObject.Find ("UiCanvasMainMenu").GetComponent <MenuManager> ().PlayOpenAnimation(gameObject.GetComponent <Animator> ());
+		if (!gameObject.GetComponent <Animator> ().GetBool ("IsOpen"))
+			GameObject.Find ("UiCanvasMainMenu").GetComponent <MenuManager> ().PlayOpenAnimation(gameObject.GetComponent <Animator> ());
+		StopCoroutine ("HideAlertAfterWait");
 		StartCoroutine ("HideAlertAfterWait", 3f);
 	}
 
@@ -24,6 +26,7 @@ public class PopUpInfo :  MonoBehaviour {
 
 	public void HideAlert(){
 		StopAllCoroutines ();
+		GameObject.Find ("UiCanvasMainMenu").GetComponent <MenuManager> ().PlayStopAnimation(gameObject.GetComponent <Animator> ());
 		gameObject.SetActive (false);
 
 		if(textPitanje.text == LanguageManager.noMoreMoney){

@@ -40,6 +40,7 @@ public class ScrolItemLak  : ScrollItem<LakItem>
 				//Dodajemo item u listu za kupljene lakove i stikere
 				Parser.buyItem(data.idLak,data.price);
 				data.price = 0;
+				lastCenaPressed = null;
 			}else{
 				ZenvirixCMS.Instance.popUpInfo.ShowAlert(LanguageManager.noMoreMoney);
 			}

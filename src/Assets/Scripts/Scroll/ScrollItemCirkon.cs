@@ -38,6 +38,7 @@ public class ScrollItemCirkon : ScrollItem<CirkonItem>{
 				// <Kupi Item>
 				Parser.buyItem(data.idCirkon,data.price);
 				data.price = 0;
+				lastCenaPressed = null;
 				// </Kupi Item>
 			}else{
 				ZenvirixCMS.Instance.popUpInfo.ShowAlert(LanguageManager.noMoreMoney);

@@ -11,6 +11,7 @@ public class ScrollItemLoad : ScrollItem <SaveItem>
 
 	GameObject loading;
 	bool isDirty = false;
+	bool isSemaforTaken = false;
 	private Texture2D tex;
 
 	public ScrollItemLoad() : base(){}
@@ -152,6 +153,8 @@ public class ScrollItemLoad : ScrollItem <SaveItem>
 		isDirty = true;
 		data = null;
 		transform.parent = null;
+		if(isSemaforTaken)
+			Parser.semafor--;
 		StopAllCoroutines();
 		Destroy(tex);
 		Destroy(gameObject);
@@ -167,6 +170,7 @@ public class ScrollItemLoad : ScrollItem <SaveItem>
 	{
 		loading.animation.Stop("Loading0-360");
 		loading.SetActive(false);
+		isSemaforTaken = false;
 	}
 	
 	
@@ -185,6 +189,7 @@ public class ScrollItemLoad : ScrollItem <SaveItem>
 			yield return new WaitForEndOfFrame();
 		}
 		Parser.semafor++;
+		isSemaforTaken = true;
 		
 
 		isDirty = false;

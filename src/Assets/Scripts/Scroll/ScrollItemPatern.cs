@@ -46,6 +46,7 @@ public class ScrollItemPatern : ScrollItem <PaternItem>
 					(button.transform.FindChild("Cena")).gameObject.SetActive(false);
 					Parser.buyItem(data.idPatern, data.price);
 					data.price = 0;
+					lastCenaPressed = null;
 				}
 				else
 				{

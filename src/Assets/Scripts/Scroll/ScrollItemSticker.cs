@@ -46,6 +46,7 @@ public class ScrollItemSticker : ScrollItem <StikerItem>
 					(button.transform.FindChild("Cena")).gameObject.SetActive(false);
 					Parser.buyItem(data.idStiker, data.price);
 					data.price = 0;
+					lastCenaPressed = null;
 				}
 				else
 				{
